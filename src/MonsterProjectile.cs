@@ -1,0 +1,28 @@
+using UnityEngine;
+
+public class MonsterProjectile : MonoBehaviour
+{
+    private Vector2 _initialPosition;
+    private GameObject _monster;
+    public float range = global::Manager.monsterRange;
+    public float speed = global::Manager.speed*3;
+
+    void Start()
+    {
+        _initialPosition = transform.position;
+    }
+
+    void Update()
+    {
+        // Moves a fixed amount per frame along its own rotated x axis, so speed depends on frame
+        // rate.
+        transform.Translate(speed, 0, 0);
+
+        // Only forward x travel is checked; a shot tilted to stay below the range limit is never
+        // removed here.
+        if (transform.position.x > _initialPosition.x + range)
+        {
+            Destroy(gameObject);
+        }
+    }
+}
