@@ -55,7 +55,8 @@ static void Show()
     foreach (var copy in Engine.objects.Where(o => o.name.EndsWith("(Clone)")))
     {
         var sound = copy.GetComponent<AudioSource>()?.isPlaying == true ? " sound playing" : "";
-        Console.WriteLine($"  {copy.name} {copy.transform.position}{sound}");
+        var alpha = copy.GetComponent<SpriteRenderer>() is { } sprite ? $" alpha {sprite.color.a:0.00}" : "";
+        Console.WriteLine($"  {copy.name} {copy.transform.position}{sound}{alpha}");
     }
     foreach (var rock in Engine.objects.Where(o => o.GetComponent<Rock>() != null))
     {

@@ -92,7 +92,7 @@ public class Monster : MonoBehaviour
     {
         if (_playerControl.isInPit == false)
         {
-            transform.Translate(speed, 0, 0);
+            transform.Translate(speed, 0, 0, Space.World);
             // Y is snapped to the player each physics step, so the monster only chases along x.
             transform.position = new Vector2(transform.position.x, _player.transform.position.y);
         }
@@ -100,7 +100,7 @@ public class Monster : MonoBehaviour
         {
             // In a pit the monster drops at 80% of its run speed, e.g. 0.1 becomes 0.08 per step.
             var pitSpeed = speed*0.8f;
-            transform.Translate(0, -pitSpeed, 0);
+            transform.Translate(0, -pitSpeed, 0, Space.World);
         }
     }
 
@@ -155,9 +155,8 @@ public class Monster : MonoBehaviour
     {
         // Spawn the thunder bolt
         var playerPos = (Vector2) FindObjectOfType<Player>().transform.position;
-        Instantiate(thunder, new Vector2(playerPos.x, playerPos.y - 0.5f), Quaternion.identity);
-        // Plays the source on the template object, not on the spawned copy.
-        thunder.GetComponent<AudioSource>().Play();
+        var bolt = Instantiate(thunder, new Vector2(playerPos.x, playerPos.y - 0.5f), Quaternion.identity);
+        bolt.GetComponent<AudioSource>().Play();
         thunderCoolingDown = true;
     }
 }

@@ -99,13 +99,10 @@ public class Player : MonoBehaviour
 
 
             Instantiate(projectile, transform.position, transform.rotation);
-
-            // Only checked inside the FireTK branch, so both buttons must go down on the same
-            // frame.
-            if (Input.GetButtonDown("Start") && isDead)
-            {
-                SceneManager.LoadScene("Main");
-            }
+        }
+        if (Input.GetButtonDown("Start") && isDead)
+        {
+            SceneManager.LoadScene("Main");
         }
 
         
@@ -273,8 +270,7 @@ public class Player : MonoBehaviour
         if (other.gameObject.tag.Equals("ZoneCave"))
         {
             isInCave = false;
-            // Restores 1 regardless of any flip made before entering the cave.
-            _rb.gravityScale = 1;
+            _rb.gravityScale = isFlipped ? -1 : 1;
         }
         if (other.gameObject.tag.Equals("ZonePit"))
         {
@@ -341,6 +337,7 @@ public class Player : MonoBehaviour
 
     private void CanyonCameraOn()
     {
+        _cameraFollow.isInCanyonView = true;
         // Eases toward a centred view while in a cave, with a vignette fading to 0.7.
         _cameraFollow.offset = Vector2.Lerp(_cameraFollow.offset, Vector2.zero,
             cameraSmoothValue*Time.deltaTime);
@@ -349,6 +346,7 @@ public class Player : MonoBehaviour
 
     private void CanyonCameraOff()
     {
+        _cameraFollow.isInCanyonView = false;
         _cameraFollow.offset = Vector2.Lerp(_cameraFollow.offset, _initialOffset,
             cameraSmoothValue*Time.deltaTime);
         _vignetteEffect.intensity = Mathf.Lerp(_vignetteEffect.intensity, 0f, 0.05f);

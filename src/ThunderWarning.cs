@@ -14,6 +14,7 @@ public class ThunderWarning : MonoBehaviour
         flashColor = GetComponent<SpriteRenderer>().color;
         // Alpha moves just 10% of the way toward fully opaque.
         flashColor.a = Mathf.Lerp(flashColor.a, 1f, 0.1f);
+        GetComponent<SpriteRenderer>().color = flashColor;
         // The warning lives at most 2 seconds, outlasting the 1-second delay before the bolt.
         Invoke("DestroyFlash", 2);
     }

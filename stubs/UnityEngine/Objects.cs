@@ -100,6 +100,12 @@ namespace UnityEngine
         public static void print(object message) => Console.WriteLine(message);
     }
 
+    public enum Space
+    {
+        World,
+        Self
+    }
+
     public class Transform : Component
     {
         public Vector3 position;
@@ -107,9 +113,11 @@ namespace UnityEngine
         public Transform parent;
 
         // Moves along the object's own turned axes.
-        public void Translate(float x, float y, float z)
+        public void Translate(float x, float y, float z) => Translate(x, y, z, Space.Self);
+
+        public void Translate(float x, float y, float z, Space relativeTo)
         {
-            var angle = rotation.angle * Math.PI / 180;
+            var angle = relativeTo == Space.Self ? rotation.angle * Math.PI / 180 : 0;
             position.x += (float)(x * Math.Cos(angle) - y * Math.Sin(angle));
             position.y += (float)(x * Math.Sin(angle) + y * Math.Cos(angle));
             position.z += z;
