@@ -70,6 +70,113 @@ public class Jobs
     }
 
     [Fact]
+    public void PlayerRunsAndSurfingHalvesTheRunOnLand()
+    {
+        Main();
+        var x = At.x;
+        Run(10);
+        Assert.Equal(x + 1f, At.x, 3);
+        Run(1, "Surf");
+        x = At.x;
+        Run(10);
+        Assert.Equal(x + 0.5f, At.x, 3);
+    }
+
+    [Fact]
+    public void CameraFollowsThePlayerAtItsOffset()
+    {
+        Main();
+        Run(10, "Jump");
+        var camera = Object.FindObjectOfType<Camera>().transform.position;
+        Assert.Equal((At.x + 1.5f, At.y, -10f), (camera.x, camera.y, camera.z));
+    }
+
+    [Fact]
+    public void JumpThenDoubleJumpThenNothingUntilLanding()
+    {
+        Main();
+        Assert.True(_player.isGrounded);
+        Run(1, "Jump");
+        Assert.Equal(0.7f * 60f * 0.02f / 0.1f - 9.81f * 0.02f, Body.velocity.y, 3);
+        var velocity = Body.velocity.y;
+        Run(1, "Jump");
+        Assert.Equal(velocity + 0.5f * 60f * 0.02f / 0.1f - 9.81f * 0.02f, Body.velocity.y, 3);
+        velocity = Body.velocity.y;
+        Run(1, "Jump");
+        Assert.Equal(velocity - 9.81f * 0.02f, Body.velocity.y, 3);
+        Run(200);
+        Assert.True(_player.isGrounded);
+        Assert.Equal(0.5f, At.y, 3);
+    }
+
+    [Fact]
+    public void FlipFallsUpToTheCeilingWhereJumpPushesDownAndFlipAgainBringsItBack()
+    {
+        Main();
+        Run(1, "Flip");
+        Run(100);
+        Assert.True(_player.isFlipped && _player.isGrounded);
+        Assert.Equal(11.5f, At.y, 3);
+        Run(1, "Jump");
+        Assert.True(Body.velocity.y < -8f);
+        Run(1, "Flip");
+        Run(150);
+        Assert.False(_player.isFlipped);
+        Assert.Equal(0.5f, At.y, 3);
+    }
+
+    [Fact]
+    public void ShieldShowsAndProtectsForOneAndAHalfSeconds()
+    {
+        Main();
+        var shield = _player.transform.FindChild("Shield").gameObject;
+        Run(1, "Shield");
+        Assert.True(_player.isProtected && shield.activeSelf);
+        Run(74);
+        Assert.True(_player.isProtected);
+        Run(1);
+        Assert.False(_player.isProtected || shield.activeSelf);
+    }
+
+    [Fact]
+    public void ShotRemovesTheRockThatStopsThePlayerAndGoesTenUnitsOn()
+    {
+        Main();
+        Put(28f, 0.5f);
+        Run(20);
+        Assert.Equal(29f, At.x, 3);
+        Run(1, "FireTK");
+        var shot = GameObject.FindWithTag("PlayerProjectile").transform;
+        Assert.Equal(29f, shot.position.x, 3);
+        Run(1);
+        Assert.Equal(29.3f, shot.position.x, 3);
+        Run(5);
+        Assert.Null(GameObject.FindWithTag("Rock"));
+        Run(5);
+        Assert.True(At.x > 29.5f);
+        Run(30);
+        Assert.Null(GameObject.FindWithTag("PlayerProjectile"));
+    }
+
+    [Fact]
+    public void WaterPullsDownUnlessSurfingPushesUpAndRightUntilLeft()
+    {
+        Main();
+        Put(12f, 2f);
+        Run(2);
+        Assert.True(_player.isInWater);
+        Assert.Equal(-2 * 9.81f * 0.02f - 4 * 4f * 0.02f / 0.1f, Body.velocity.y, 3);
+        Run(1, "Surf");
+        var velocity = Body.velocity;
+        Run(1);
+        Assert.Equal(velocity.x + 2f * 0.02f / 0.1f, Body.velocity.x, 3);
+        Assert.Equal(velocity.y + 4f * 0.02f / 0.1f - 9.81f * 0.02f, Body.velocity.y, 3);
+        Put(25f, 0.5f);
+        Run(1);
+        Assert.False(_player.isInWater);
+    }
+
+    [Fact]
     public void CaveFloatsThePlayerUnderControlCentresTheCameraAndLeavingRestoresFlippedGravity()
     {
         Main();
@@ -151,6 +258,31 @@ public class Jobs
         Run(1, "Start");
         Assert.True(_player.isDead);
         Assert.NotSame(_player, Object.FindObjectOfType<Player>());
+    }
+
+    [Fact]
+    public void MonsterChasesOnThePlayersHeightAndSpitsAlongItsTilt()
+    {
+        Main();
+        var monster = _monster.transform;
+        var x = monster.position.x;
+        Put(At.x, 3f);
+        Run(1);
+        Assert.Equal((x + 0.1f, 3f), (monster.position.x, monster.position.y));
+        _monster.spittingProbability = 1f;
+        Run(1);
+        _monster.spittingProbability = 0f;
+        var spit = GameObject.FindWithTag("MonsterProjectile").transform;
+        var start = spit.position;
+        Assert.Equal((monster.position.x + 2f, monster.position.y), (start.x, start.y));
+        Assert.InRange(spit.rotation.angle, -45f, 45f);
+        var tilt = spit.rotation.angle * Math.PI / 180;
+        Run(1);
+        Assert.Equal(start.x + 0.3 * Math.Cos(tilt), spit.position.x, 3);
+        Assert.Equal(start.y + 0.3 * Math.Sin(tilt), spit.position.y, 3);
+        spit.position.x = start.x + 99.9f;
+        Run(1);
+        Assert.Null(GameObject.FindWithTag("MonsterProjectile"));
     }
 
     [Fact]
