@@ -12,10 +12,9 @@ public class MonsterProjectile : MonoBehaviour
         _initialPosition = transform.position;
     }
 
-    void Update()
+    void FixedUpdate()
     {
-        // Moves a fixed amount per frame along its own rotated x axis, so speed depends on frame
-        // rate.
+        // Moves a fixed amount per physics step along its own rotated x axis.
         transform.Translate(speed, 0, 0);
 
         // Only forward x travel is checked; a shot tilted to stay below the range limit is never

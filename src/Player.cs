@@ -44,6 +44,9 @@ public class Player : MonoBehaviour
     // To save speed modifier value when lerping
     private float lastSpeedModifier;
 
+    // Jump pressed since the last physics step
+    private bool _jumpPressed;
+
     // Use this for initialization
     void Start()
     {
@@ -81,6 +84,10 @@ public class Player : MonoBehaviour
         //
         // Capacities
         //
+        if (Input.GetButtonDown("Jump"))
+        {
+            _jumpPressed = true;
+        }
         if (Input.GetButtonDown("Surf"))
         {
             Surf();
@@ -127,9 +134,8 @@ public class Player : MonoBehaviour
     //
     void FixedUpdate()
     {
-        // Button-down is polled in FixedUpdate, so presses on frames with no physics step can be
-        // missed.
-        if (Input.GetButtonDown("Jump") && !isInCave)
+        // The press is kept from Update, so a frame with no physics step does not lose it.
+        if (_jumpPressed && !isInCave)
         {
             //
             // Jump
@@ -162,6 +168,7 @@ public class Player : MonoBehaviour
                 }
             }
         }
+        _jumpPressed = false;
         
         if (!isInCave && !isInPit)
         {
@@ -313,7 +320,8 @@ public class Player : MonoBehaviour
     private void Shield()
     {
         isProtected = true;
-        // The shield lasts 1.5 seconds; pressing again queues another Deshield call.
+        // The shield lasts 1.5 seconds; pressing again starts the 1.5 seconds anew.
+        CancelInvoke("Deshield");
         Invoke("Deshield", 1.5f);
         shieldObject.SetActive(true);
     }

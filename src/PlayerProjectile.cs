@@ -15,7 +15,7 @@ public class PlayerProjectile : MonoBehaviour
         _initialPosition = transform.position;
     }
 
-    void Update()
+    void FixedUpdate()
     {
         transform.Translate(speed, 0, 0);
 

@@ -96,13 +96,15 @@ public class Jobs
     {
         Main();
         Assert.True(_player.isGrounded);
+        // Update keeps each press for the next physics step.
+        Run(1, "Jump");
         Run(1, "Jump");
         Assert.Equal(0.7f * 60f * 0.02f / 0.1f - 9.81f * 0.02f, Body.velocity.y, 3);
         var velocity = Body.velocity.y;
         Run(1, "Jump");
         Assert.Equal(velocity + 0.5f * 60f * 0.02f / 0.1f - 9.81f * 0.02f, Body.velocity.y, 3);
         velocity = Body.velocity.y;
-        Run(1, "Jump");
+        Run(1);
         Assert.Equal(velocity - 9.81f * 0.02f, Body.velocity.y, 3);
         Run(200);
         Assert.True(_player.isGrounded);
@@ -118,6 +120,7 @@ public class Jobs
         Assert.True(_player.isFlipped && _player.isGrounded);
         Assert.Equal(11.5f, At.y, 3);
         Run(1, "Jump");
+        Run(1);
         Assert.True(Body.velocity.y < -8f);
         Run(1, "Flip");
         Run(150);

@@ -95,6 +95,8 @@ namespace UnityEngine
         public void Invoke(string methodName, float time) =>
             Engine.invokes.Add((this, methodName, Time.frameCount + (int)Math.Round(time / Time.deltaTime)));
 
+        public void CancelInvoke(string methodName) => Engine.invokes.RemoveAll(i => i.behaviour == this && i.method == methodName);
+
         public bool IsInvoking(string methodName) => Engine.invokes.Exists(i => i.behaviour == this && i.method == methodName);
 
         public static void print(object message) => Console.WriteLine(message);
