@@ -22,9 +22,9 @@ public class Monster : MonoBehaviour
     /// <summary>
     /// Copied once at construction; Inspector values override these defaults.
     /// </summary>
-    public float speed = global::Manager.speed;
-    public float spittingProbability = global::Manager.spittingProbability;
-    public float thunderProbability = global::Manager.thunderProbability;
+    public float speed = Manager.speed;
+    public float spittingProbability = Manager.spittingProbability;
+    public float thunderProbability = Manager.thunderProbability;
     public bool thunderCoolingDown;
 
 

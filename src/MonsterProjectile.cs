@@ -4,8 +4,8 @@ public class MonsterProjectile : MonoBehaviour
 {
     private Vector2 _initialPosition;
     private GameObject _monster;
-    public float range = global::Manager.monsterRange;
-    public float speed = global::Manager.speed*3;
+    public float range = Manager.monsterRange;
+    public float speed = Manager.speed*3;
 
     void Start()
     {

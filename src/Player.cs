@@ -22,15 +22,15 @@ public class Player : MonoBehaviour
     public GameObject projectile;
     
     // Game physics
-    public float baseSpeed = global::Manager.speed;
-    public float surfSpeedUp = global::Manager.surfSpeedUp;
-    public float surfSpeedLeft = global::Manager.surfSpeedLeft;
-    public float canyonSpeed = global::Manager.canyonSpeed;
-    public float pitSpeed = global::Manager.pitSpeed;
-    public float jumpForce = global::Manager.jumpForce;
+    public float baseSpeed = Manager.speed;
+    public float surfSpeedUp = Manager.surfSpeedUp;
+    public float surfSpeedLeft = Manager.surfSpeedLeft;
+    public float canyonSpeed = Manager.canyonSpeed;
+    public float pitSpeed = Manager.pitSpeed;
+    public float jumpForce = Manager.jumpForce;
 
     private float _speedModifier = 1;
-    public float cameraSmoothValue = global::Manager.cameraSmoothValue;
+    public float cameraSmoothValue = Manager.cameraSmoothValue;
     // Dependencies
     private GameObject _monster;
     private Rigidbody2D _rb;

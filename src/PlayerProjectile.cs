@@ -4,11 +4,11 @@ public class PlayerProjectile : MonoBehaviour
 {
 	private Vector2 _initialPosition;
     private GameObject _player;
-    public float range = global::Manager.playerRange;
+    public float range = Manager.playerRange;
     /// <summary>
     /// Same speed rule as the monster's shot, but the range is much shorter.
     /// </summary>
-    public float speed = global::Manager.speed*3;
+    public float speed = Manager.speed*3;
 
     void Start()
     {
