@@ -52,8 +52,7 @@ public class Monster : MonoBehaviour
     //
     void Update()
     {
-        var player = _player.GetComponent<Player>();
-        if (player.isDead == true)
+        if (_playerControl.isDead)
         {
             spitProjectile.SetActive(false);
             thunder.SetActive(false);
@@ -106,28 +105,16 @@ public class Monster : MonoBehaviour
 
     private void Fire()
     {
-        float x;
-        float y;
-
         var bounds = GetComponent<SpriteRenderer>().bounds;
-        {
-            y = bounds.size.y;
-            // Spawn point is one unit below the top edge and one unit past the right edge of the
-            // sprite.
-            float ceil = (y/2) + transform.position.y - 1;
+        // Spawn point is one unit below the top edge and one unit past the right edge of the
+        // sprite.
+        float ceil = (bounds.size.y/2) + transform.position.y - 1;
+        float right = (bounds.size.x/2) + transform.position.x + 1;
 
-            var bounds1 = GetComponent<SpriteRenderer>().bounds;
-            {
-                x = bounds1.size.x;
-                float right = (x/2) + transform.position.x + 1;
-
-                var pos = new Vector2(right, ceil);
-                // Random tilt of up to 45 degrees either way spreads the shots.
-                var p =
-                    Instantiate(spitProjectile, pos,
-                        Quaternion.Euler(new Vector3(0, 0, UnityEngine.Random.Range(-45f, 45f))));
-            }
-        }
+        var pos = new Vector2(right, ceil);
+        // Random tilt of up to 45 degrees either way spreads the shots.
+        Instantiate(spitProjectile, pos,
+            Quaternion.Euler(new Vector3(0, 0, UnityEngine.Random.Range(-45f, 45f))));
     }
 
     private void Flash()
