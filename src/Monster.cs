@@ -120,7 +120,7 @@ public class Monster : MonoBehaviour
     private void Flash()
     {
         // Spawn the flash
-        var playerPos = (Vector2) FindObjectOfType<Player>().transform.position;
+        var playerPos = FindObjectOfType<Player>().transform.position;
         // The warning appears 3.5 units above the player, matching ThunderWarning's own follow
         // offset.
         Instantiate(flash, new Vector2(playerPos.x, playerPos.y + 3.5f), Quaternion.identity);
@@ -141,7 +141,7 @@ public class Monster : MonoBehaviour
     private void Thunder()
     {
         // Spawn the thunder bolt
-        var playerPos = (Vector2) FindObjectOfType<Player>().transform.position;
+        var playerPos = FindObjectOfType<Player>().transform.position;
         var bolt = Instantiate(thunder, new Vector2(playerPos.x, playerPos.y - 0.5f), Quaternion.identity);
         bolt.GetComponent<AudioSource>().Play();
         thunderCoolingDown = true;
